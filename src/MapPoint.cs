@@ -1,0 +1,115 @@
+using System;
+using System.Diagnostics;
+using Interop.MapPoint;
+using Microsoft.VisualBasic; // for CreateObject()
+
+namespace WebApplication1
+{
+    public class MapPoint : IDisposable
+    {
+        private Application _app;
+        private Map _map;
+        private Route _route;
+        private Process[] MPProcess = null;
+
+        public MapPoint()
+        {
+            _app = (Application)Interaction.CreateObject("MapPoint.Application", "");
+            // Every process named MapPoint that is running right after creation is captured here,
+            // and killMP later kills all of them, including any that were already running.
+            MPProcess = Process.GetProcessesByName("MapPoint");
+            _app.UserControl = true;
+            _app.Visible = true;
+            _map = _app.ActiveMap;
+            _route = _map.ActiveRoute;
+        }
+
+        // You need to call this when you are done with MapPoint... it kills the
+        // MapPoint processes.
+        public void Dispose()
+        {
+            try
+            {
+                if (_app != null)
+                {
+                    killMP();
+                }
+            }
+            catch (Exception ex)
+            {
+
+            }
+        }
+
+        public string ParseStreet(string[] words, string cityName)
+        {
+            string str = cityName;
+            string[] citySubset = str.Split(' ');
+            int first = citySubset.Length;
+            // The street is every word up to index words.Length minus the number of city words,
+            // with a trailing space. For example, 5 words and the city "SAN JOSE" keeps words 0 to
+            // 3.
+            int last = (words.Length - first);
+            string street = "";
+
+            for (int i = 0; i <= last; i++)
+                street = street + words[i] + " ";
+
+            return street;
+        }
+
+        public string ParseCity(string[] words, string region)
+        {
+
+            // Each pass joins all words with commas except after word i. For example, with A B C,
+            // pass 0 gives " A B, C," and pass 1 gives " A, B C,". The first two pieces are tried
+            // as street and city.
+            for (int i = 0; i < words.Length; i++)
+            {
+                string city = "";
+                int temp = words.Length - 1;
+
+                while (temp >= 0)
+                {
+                    if (i != temp)
+                        city = "," + city;
+
+                    city = " " + words[temp] + city;
+
+                    temp--;
+                }
+
+                string[] subset = city.Split(',');
+
+                FindResults findResults = _map.FindAddressResults(subset[0], subset[1], "", region, "", "");
+
+                // The quality is compared by its enum name as text.
+                if (findResults.ResultsQuality.ToString() != "geoNoGoodResult")
+                    return subset[1];
+            }
+
+            // If no pass matches, the last two words are returned, so words needs at least two
+            // entries.
+            return words[words.Length - 2] + " " + words[words.Length - 1];
+        }
+
+        public Location GetLocFromLatLon(double lat, double lon)
+        {
+            Location _loc = _map.GetLocation(lat, lon, 0d);
+            return _loc;
+        }
+
+        public void killMP()
+        {
+            // Waits two seconds before killing the captured processes.
+            System.Threading.Thread.Sleep(2000);
+            for (int i = 0; i < MPProcess.Length; i++)
+            {
+                MPProcess[i].Kill();
+            }
+        }
+
+
+
+    }
+}
