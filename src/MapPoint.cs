@@ -61,9 +61,8 @@ namespace WebApplication1
         public string ParseCity(string[] words, string region)
         {
 
-            // Each pass joins all words with commas except after word i. For example, with A B C,
-            // pass 0 gives " A B, C," and pass 1 gives " A, B C,". The first two pieces are tried
-            // as street and city.
+            // Each pass puts one comma, after word i. For example, with A B C, pass 0 gives
+            // " A, B C" and pass 1 gives " A B, C". The two pieces are tried as street and city.
             for (int i = 0; i < words.Length; i++)
             {
                 string city = "";
@@ -71,7 +70,7 @@ namespace WebApplication1
 
                 while (temp >= 0)
                 {
-                    if (i != temp)
+                    if (i == temp)
                         city = "," + city;
 
                     city = " " + words[temp] + city;
@@ -91,6 +90,28 @@ namespace WebApplication1
             // If no pass matches, the last two words are returned, so words needs at least two
             // entries.
             return words[words.Length - 2] + " " + words[words.Length - 1];
+        }
+
+        // The address reads "STREET CITY,REGION ZIP"; the ZIP may be missing.
+        public Location GetLocation(string address)
+        {
+            string[] parts = address.Split(',');
+            string[] words = parts[0].Split(' ');
+            string region = parts[1].Trim().Split(' ')[0];
+            string city = ParseCity(words, region);
+            string street = ParseStreet(words, city);
+
+            FindResults findResults = _map.FindAddressResults(street, city, "", region, "", "");
+            object index = 1;
+            return (Location)findResults.get_Item(ref index);
+        }
+
+        public double GetDistance(Location from, Location to)
+        {
+            _route.Waypoints.Add(from, "From");
+            _route.Waypoints.Add(to, "To");
+            _route.Calculate();
+            return _route.Distance;
         }
 
         public Location GetLocFromLatLon(double lat, double lon)
