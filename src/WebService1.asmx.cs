@@ -70,13 +70,13 @@ namespace WebApplication1
 
                 tmp = "";
                 tmp2 = "";
-                // The last five characters override any looked-up code when they parse as an
-                // integer. For example, "...IL 60666" gives "60666".
+                // The last five characters override any looked-up code when they are all digits.
+                // For example, "...IL 60666" gives "60666".
                 tmp = FromAddress.Substring(Math.Max(0, FromAddress.Length - 5));
                 tmp2 = ToAddress.Substring(Math.Max(0, ToAddress.Length - 5));
                 int zipNumber;
-                bool FromZipIsInt = Int32.TryParse(tmp, out zipNumber);
-                bool ToZipIsInt = Int32.TryParse(tmp2, out zipNumber);
+                bool FromZipIsInt = Int32.TryParse(tmp, System.Globalization.NumberStyles.None, null, out zipNumber);
+                bool ToZipIsInt = Int32.TryParse(tmp2, System.Globalization.NumberStyles.None, null, out zipNumber);
 
                 if (FromZipIsInt == true )
                 {

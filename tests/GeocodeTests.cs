@@ -28,6 +28,7 @@ public class GeocodeTests
     public void TypedZipOverridesTheLookedUpOne()
     {
         Assert.Contains("FromZip:60699;", Geocode("233 S WACKER DR CHICAGO,IL 60699", "400 BROAD ST SEATTLE,WA"));
+        Assert.Contains("FromZip:60606;", Geocode("233 S WACKER DR CHICAGO,IL 60606-1234", "400 BROAD ST SEATTLE,WA"));
     }
 
     [Fact]
