@@ -44,15 +44,15 @@ namespace WebApplication1
         public string ParseStreet(string[] words, string cityName)
         {
             string str = cityName;
-            string[] citySubset = str.Split(' ');
+            string[] citySubset = str.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int first = citySubset.Length;
-            // The street is every word up to index words.Length minus the number of city words,
+            // The street is every word before index words.Length minus the number of city words,
             // with a trailing space. For example, 5 words and the city "SAN JOSE" keeps words 0 to
-            // 3.
+            // 2.
             int last = (words.Length - first);
             string street = "";
 
-            for (int i = 0; i <= last; i++)
+            for (int i = 0; i < last; i++)
                 street = street + words[i] + " ";
 
             return street;

@@ -32,6 +32,16 @@ public class GeocodeTests
     }
 
     [Fact]
+    public void StreetLeavesOutTheCityWords()
+    {
+        string[] words = "350 5TH AVE NEW YORK".Split(' ');
+        using (var mp = new MapPoint())
+        {
+            Assert.Equal("350 5TH AVE ", mp.ParseStreet(words, "NEW YORK"));
+        }
+    }
+
+    [Fact]
     public void SpacesAroundAddressesAreTrimmed()
     {
         Assert.Equal(Geocode("10000 BESSE COLEMAN DR CHICAGO,IL 60666", "400 BROAD ST SEATTLE,WA"),
