@@ -15,6 +15,9 @@ namespace WebApplication1
     [ToolboxItem(false)]
     public class WebService1 : System.Web.Services.WebService
     {
+        // Disposal kills every MapPoint process, so requests use MapPoint one at a time.
+        private static readonly object MapPointLock = new object();
+
         [WebMethod]
         public string Geocode(string FromAddress, string ToAddress)
         {
@@ -22,6 +25,7 @@ namespace WebApplication1
             ToAddress = ToAddress.Trim();
 
             // Disposal kills the MapPoint processes even when a lookup throws.
+            lock (MapPointLock)
             using (var MP = new MapPoint())
             {
 
