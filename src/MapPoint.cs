@@ -122,11 +122,12 @@ namespace WebApplication1
 
         public void killMP()
         {
-            // Waits two seconds before killing the captured processes.
+            // Waits two seconds before killing the captured processes that are still running.
             System.Threading.Thread.Sleep(2000);
             for (int i = 0; i < MPProcess.Length; i++)
             {
-                MPProcess[i].Kill();
+                if (!MPProcess[i].HasExited)
+                    MPProcess[i].Kill();
             }
         }
 
