@@ -70,25 +70,23 @@ namespace WebApplication1
                 }
 
 
-                string tmp, tmp2;
+                string FromZip, ToZip;
 
-                tmp = "";
-                tmp2 = "";
                 // The last five characters override any looked-up code when they are all digits.
                 // For example, "...IL 60666" gives "60666".
-                tmp = FromAddress.Substring(Math.Max(0, FromAddress.Length - 5));
-                tmp2 = ToAddress.Substring(Math.Max(0, ToAddress.Length - 5));
+                FromZip = FromAddress.Substring(Math.Max(0, FromAddress.Length - 5));
+                ToZip = ToAddress.Substring(Math.Max(0, ToAddress.Length - 5));
                 int zipNumber;
-                bool FromZipIsInt = Int32.TryParse(tmp, System.Globalization.NumberStyles.None, null, out zipNumber);
-                bool ToZipIsInt = Int32.TryParse(tmp2, System.Globalization.NumberStyles.None, null, out zipNumber);
+                bool FromZipIsInt = Int32.TryParse(FromZip, System.Globalization.NumberStyles.None, null, out zipNumber);
+                bool ToZipIsInt = Int32.TryParse(ToZip, System.Globalization.NumberStyles.None, null, out zipNumber);
 
                 if (FromZipIsInt == true )
                 {
-                    FromPostalCode = tmp;
+                    FromPostalCode = FromZip;
                 }
                 if ( ToZipIsInt == true)
                 {
-                    ToPostalCode = tmp2;
+                    ToPostalCode = ToZip;
                 }
 
                 double miles = MP.GetDistance(fromLoc, toLoc);
