@@ -95,7 +95,7 @@ namespace WebApplication1
                 return string.Format(
                     "From: " + fromLoc.Latitude + ", " + fromLoc.Longitude + ", FromZip:" + FromPostalCode +
                     "; To: " + toLoc.Latitude + ", " + toLoc.Longitude + ", ToZip:" + ToPostalCode + "; Distance: " + miles
-                    , new object[0]);
+                    );
             }
         }
 
