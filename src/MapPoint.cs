@@ -35,7 +35,7 @@ namespace WebApplication1
                     killMP();
                 }
             }
-            catch (Exception ex)
+            catch
             {
 
             }
@@ -43,8 +43,7 @@ namespace WebApplication1
 
         public string ParseStreet(string[] words, string cityName)
         {
-            string str = cityName;
-            string[] citySubset = str.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] citySubset = cityName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int first = citySubset.Length;
             // The street is every word before index words.Length minus the number of city words,
             // with a trailing space. For example, 5 words and the city "SAN JOSE" keeps words 0 to
