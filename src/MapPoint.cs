@@ -44,11 +44,11 @@ namespace WebApplication1
         public string ParseStreet(string[] words, string cityName)
         {
             string[] citySubset = cityName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            int first = citySubset.Length;
+            int cityWordCount = citySubset.Length;
             // The street is every word before index words.Length minus the number of city words,
             // with a trailing space. For example, 5 words and the city "SAN JOSE" keeps words 0 to
             // 2.
-            int last = (words.Length - first);
+            int last = (words.Length - cityWordCount);
             string street = "";
 
             for (int i = 0; i < last; i++)
@@ -65,16 +65,16 @@ namespace WebApplication1
             for (int i = 0; i < words.Length; i++)
             {
                 string city = "";
-                int temp = words.Length - 1;
+                int wordIndex = words.Length - 1;
 
-                while (temp >= 0)
+                while (wordIndex >= 0)
                 {
-                    if (i == temp)
+                    if (i == wordIndex)
                         city = "," + city;
 
-                    city = " " + words[temp] + city;
+                    city = " " + words[wordIndex] + city;
 
-                    temp--;
+                    wordIndex--;
                 }
 
                 string[] subset = city.Split(',');
